@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class _InappScriptByDaldetra : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

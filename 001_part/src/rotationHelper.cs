@@ -1,0 +1,34 @@
+/*
+ * Spins the object each frame about every enabled axis, each at its own degrees-per-second speed.
+ */
+using UnityEngine;
+
+public class rotationHelper : MonoBehaviour {
+
+    public bool rotateX;
+    public bool rotateY;
+    public bool rotateZ;
+
+    public float speedX;
+    public float speedY;
+    public float speedZ;
+	
+	// Update is called once per frame
+	void Update () {
+        if(rotateX)
+        {
+            // Vector3.left, not right, so a positive speedX turns against the X axis.
+            transform.Rotate(Vector3.left * speedX * Time.deltaTime);
+        }
+
+    if(rotateY)
+        {
+            transform.Rotate(Vector3.up * speedY * Time.deltaTime);
+        }
+
+    if(rotateZ)
+        {
+            transform.Rotate(Vector3.forward * speedZ * Time.deltaTime);
+        }
+	}
+}
