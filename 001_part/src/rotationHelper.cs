@@ -17,8 +17,7 @@ public class rotationHelper : MonoBehaviour {
 	void Update () {
         if(rotateX)
         {
-            // Vector3.left, not right, so a positive speedX turns against the X axis.
-            transform.Rotate(Vector3.left * speedX * Time.deltaTime);
+            transform.Rotate(Vector3.right * speedX * Time.deltaTime);
         }
 
     if(rotateY)

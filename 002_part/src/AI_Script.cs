@@ -171,6 +171,7 @@ public class AI_Script : MonoBehaviour {
 	}
 	
 	void FixedUpdate () { 
+		if (stopCarbool) { stopAI = true; stopCar(); }
 		if (stopAI)
 			return;
 		

@@ -187,6 +187,7 @@ using System.Collections.Generic;
 	
 	public void FixedUpdate(){
 		
+		if (stopCarbool){stopAI = true; stopCar();}
 		if (stopAI){return;}
 		
 			// FinishTime copies this value into RaceFinishTime.

@@ -1,0 +1,5 @@
+/*
+ * The first lane of the opponents' waypoints (see WayPointChain).
+ */
+public class WayPoint : WayPointChain<WayPoint> {
+}

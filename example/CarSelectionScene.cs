@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class CarSelectionScene
+{
+	public static void Build () { }
+}

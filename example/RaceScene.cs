@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class RaceScene
+{
+	public static void Build () { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class SplashScene
+{
+	public static void Build () { }
+}
