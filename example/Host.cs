@@ -160,7 +160,7 @@ public class Host
 		foreach (GameObject car in Cars())
 		{
 			Vector3 last;
-			float speed = car.rigidbody ? car.rigidbody.velocity.magnitude
+			float speed = car.rigidbody && !car.rigidbody.isKinematic ? car.rigidbody.velocity.magnitude
 				: lastPositions.TryGetValue(car, out last) ? Vector3.Distance(car.transform.position, last) / Engine.FrameTime : 0;
 			sb.AppendFormat(CultureInfo.InvariantCulture, "car {0} at {1} speed {2:F1} m/s\n", car.name, car.transform.position, speed);
 		}
