@@ -20,6 +20,7 @@ public class Host
 	{
 		Engine.log = log;
 		Engine.quitRequested = false;
+		Engine.ResetClock();
 		PlayerPrefs.path = prefsPath;
 		Application.platform = RuntimePlatform.Android;
 		Input.Reset();

@@ -41,6 +41,14 @@ namespace UnityEngine
 		internal static int SceneIndex (string name) { return scenes.FindIndex(s => s.Key == name); }
 		internal static int SceneCount { get { return scenes.Count; } }
 
+		/// <summary>Starts the clock again, as a new run of the player does.</summary>
+		public static void ResetClock ()
+		{
+			Time.time = Time.levelLoadTime = 0;
+			Time.frameCount = 0;
+			fixedAccumulator = 0;
+		}
+
 		/// <summary>Builds scene index now, as the player does for the first scene.</summary>
 		public static void LoadScene (int index)
 		{
@@ -218,7 +226,7 @@ namespace UnityEngine
 
 		static bool Ready (Coroutine co)
 		{
-			if (co.waiting is WaitForSeconds) return Time.time >= co.resumeAt - 1e-6;
+			if (co.waiting is WaitForSeconds) return Time.time >= co.resumeAt - 1e-4;
 			if (co.waiting is AsyncOperation op) return op.isDone;
 			if (co.waiting is Coroutine inner) return inner.done;
 			return true;
@@ -267,7 +275,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (InvokeEntry entry in invokes.ToArray())
 			{
-				if (entry.at > Time.time + 1e-6 || !invokes.Contains(entry)) continue;
+				if (entry.at > Time.time + 1e-4 || !invokes.Contains(entry)) continue;
 				invokes.Remove(entry);
 				if (entry.target) Call(entry.target, entry.method);
 			}

@@ -356,15 +356,18 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Separating-axis test of two oriented boxes; normal points from b towards a.</summary>
-		static bool Overlap (BoxCollider a, BoxCollider b, out Vector3 normal, out float depth)
+		/// <summary>
+		/// Separating-axis test of two oriented boxes, which touch while no gap is wider than margin;
+		/// normal points from b towards a, depth is how far they overlap (0 when only touching).
+		/// </summary>
+		static bool Overlap (BoxCollider a, BoxCollider b, float margin, out Vector3 normal, out float depth)
 		{
 			normal = Vector3.zero;
 			depth = 0;
 			float best = float.MaxValue;
 			Vector3 ca = a.Center, cb = b.Center, ha = a.Half, hb = b.Half;
 			float ra0 = ha.magnitude, rb0 = hb.magnitude;
-			if ((ca - cb).sqrMagnitude > (ra0 + rb0) * (ra0 + rb0)) return false;
+			if ((ca - cb).sqrMagnitude > (ra0 + rb0 + margin) * (ra0 + rb0 + margin)) return false;
 			Vector3[] aa = a.Axes, ab = b.Axes;
 			Vector3[] ea = { aa[0] * ha.x, aa[1] * ha.y, aa[2] * ha.z }, eb = { ab[0] * hb.x, ab[1] * hb.y, ab[2] * hb.z };
 			List<Vector3> tests = new List<Vector3>(aa);
@@ -382,11 +385,12 @@ namespace UnityEngine
 				for (int i = 0; i < 3; i++) { ra += Mathf.Abs(Vector3.Dot(ea[i], axis)); rb += Mathf.Abs(Vector3.Dot(eb[i], axis)); }
 				float dist = Vector3.Dot(ca - cb, axis);
 				float overlap = ra + rb - Mathf.Abs(dist);
-				if (overlap <= 0) return false;
+				if (overlap <= -margin) return false;
 				// face axes are preferred to edge axes of nearly the same depth
 				float weighed = k < 6 ? overlap : overlap * 1.05f;
 				if (weighed < best) { best = weighed; depth = overlap; normal = dist < 0 ? -axis : axis; }
 			}
+			depth = Mathf.Max(0, depth);
 			return true;
 		}
 
@@ -457,7 +461,7 @@ namespace UnityEngine
 					if (dynamicOther && bodies.IndexOf(bo) < bodies.IndexOf(ba)) continue;
 					Vector3 n;
 					float depth;
-					if (!Overlap(a, o, out n, out depth)) continue;
+					if (!Overlap(a, o, 0.02f, out n, out depth)) continue;
 					Vector3 point = ContactPointOf(a, o);
 					if (dynamicOther)
 					{
@@ -502,7 +506,7 @@ namespace UnityEngine
 					if (nowInside.ContainsKey(Tuple.Create((object)trigger, key))) continue;
 					Vector3 n;
 					float depth;
-					if (!Overlap(o, trigger, out n, out depth)) continue;
+					if (!Overlap(o, trigger, 0, out n, out depth) || depth == 0) continue;
 					nowInside[Tuple.Create((object)trigger, key)] = new Pair { receiver = trigger.gameObject, own = trigger, other = o };
 				}
 			}
