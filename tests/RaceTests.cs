@@ -68,6 +68,7 @@ public class RaceTests : GameTest
 		Run(LightsOut, "wait 3");
 		Vector3 straight = Player.transform.position;
 		Assert.True(straight.z > 25 && Mathf.Abs(straight.x) < 0.5f, "drove to " + straight);
+		Assert.True(Player.GetComponent<CarSound>().currentGear >= 2);
 		Run("tilt 1", "wait 2");
 		Assert.True(Player.transform.position.x > straight.x + 2, "tilt right gave " + Player.transform.position);
 		Assert.True(Control.getSteerR() > 0);
@@ -170,20 +171,49 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_the_ramp_lifts_the_car_and_the_landing_ends_the_jump ()
+	public void R6_the_ramp_lifts_the_car_and_landing_on_ground_ends_the_jump_and_the_boost_and_shakes ()
 	{
 		Race();
-		Run(LightsOut, "wait 12");
+		Run("platform WindowsEditor", LightsOut, "wait 12");
 		float top = 0;
+		bool boosted = false, shaken = false;
 		for (int i = 0; i < 100; i++)
 		{
 			Run("wait 0.05");
 			top = Mathf.Max(top, Player.transform.position.y);
-			if (Player.GetComponent<CarSound>().rampjump) Assert.False(CarMain.tilt);
+			shaken |= Camera.main.GetComponent<shakerJS>().enabled && Camera.main.GetComponent<shakerJS>().shake > 0;
+			if (Player.GetComponent<CarSound>().rampjump && !boosted)
+			{
+				Assert.False(CarMain.tilt);
+				Run("mouse 1 640 360", "mouse up");
+				boosted = CarControl.carBoost;
+			}
 		}
-		Assert.True(top > 1.5f, "top of the jump " + top);
-		Assert.False(Player.GetComponent<CarSound>().rampjump);
-		Assert.True(CarMain.tilt);
+		Assert.True(top > 1.5f && boosted, "top of the jump " + top);
+		Assert.False(Player.GetComponent<CarSound>().rampjump || CarControl.carBoost);
+		Assert.True(CarMain.tilt && shaken);
+	}
+
+	[Fact]
+	public void R6_running_into_an_opponent_plays_its_hit_and_a_crash ()
+	{
+		Race();
+		Run(LightsOut, "wait 1");
+		Transform opponent = GameObject.Find("Opponent1").transform;
+		Player.transform.position = opponent.position - new Vector3(0, 0, 4.5f);
+		Run("wait 0.1");
+		Assert.Contains("[animation] opponentCar1Anim1 on model", Log);
+		Assert.Contains("[sound] collisionSound", Log);
+	}
+
+	[Fact]
+	public void R6_a_fence_hit_at_speed_wrecks_too ()
+	{
+		Race();
+		Run("platform WindowsEditor", LightsOut, "wait 6", "axis Horizontal 1");
+		for (int i = 0; i < 100 && Time.timeScale == 1; i++) Run("wait 0.05");
+		Assert.True(Player.GetComponent<frictionEffect>().wreck && Active("glassBreak"));
+		Assert.True(Player.transform.position.x > 7 && Player.transform.position.z > 100, "hit at " + Player.transform.position);
 	}
 
 	[Fact]
@@ -250,6 +280,10 @@ public class RaceTests : GameTest
 		Assert.Equal("4", HudText("pos"));
 		Run("wait 2");
 		Assert.True(Player.transform.position.z > 615, "run-out reached " + Player.transform.position);
+		Run("click nextLevel");
+		Assert.Equal("Track1", Application.loadedLevelName);
+		Assert.True(Player.transform.position.z < 1);
+		Assert.Contains("[scene] Track1\n3", Log.Replace("\r", ""));
 	}
 
 	[Fact]
