@@ -10,7 +10,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{
@@ -82,7 +82,6 @@ namespace UnityEngine
 		}
 		public static void SetInt (string key, int value) { Values[key] = value; }
 		public static void SetString (string key, string value) { Values[key] = value; }
-		public static bool HasKey (string key) { return Values.ContainsKey(key); }
 
 		public static void Save ()
 		{
@@ -104,10 +103,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B = 98, C = 99, D = 100, R = 114, S = 115, W = 119,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287
+		None = 0, Escape = 27, C = 99, F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }

@@ -97,18 +97,6 @@ namespace UnityEngine
 				if (!c.destroyed && c is T t) found.Add(t);
 			return found.ToArray();
 		}
-		public T GetComponentInChildren<T> () where T : Component
-		{
-			T own = GetComponent<T>();
-			if (own) return own;
-			foreach (Transform child in transform)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found) return found;
-			}
-			return null;
-		}
-
 		public static GameObject Find (string name)
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
@@ -181,7 +169,6 @@ namespace UnityEngine
 		}
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines () { Engine.StopCoroutines(this, null); }
 	}
 
 	public sealed class Transform : Component, IEnumerable

@@ -36,6 +36,13 @@ public class RaceTests : GameTest
 		host.Frames(2);
 	}
 
+	/// <summary>Stops the opponents with the three of the first lane at one checkpoint and the two of the second at another.</summary>
+	static void HoldOpponents (int firstLane, int secondLane)
+	{
+		foreach (AI_Script1 ai in Engine.FindAll<AI_Script1>()) { ai.enabled = false; ai.checkPoint = firstLane; }
+		foreach (AI_Script ai in Engine.FindAll<AI_Script>()) { ai.enabled = false; ai.checkPoint = secondLane; }
+	}
+
 	[Fact]
 	public void R1_the_chosen_car_waits_for_the_lights_then_everything_starts ()
 	{
@@ -266,8 +273,7 @@ public class RaceTests : GameTest
 	{
 		Race(mission: 2);
 		Run(LightsOut);
-		foreach (AI_Script1 ai in Engine.FindAll<AI_Script1>()) { ai.enabled = false; ai.checkPoint = 6; }
-		foreach (AI_Script ai in Engine.FindAll<AI_Script>()) { ai.enabled = false; ai.checkPoint = 0; }
+		HoldOpponents(6, 0);
 		for (int z = 100; z <= 600; z += 100) Cross(z);
 		Assert.True(Player.GetComponent<frictionEffect>().lapFinished);
 		Assert.True(Player.GetComponent<hoMove>().enabled && Player.rigidbody.isKinematic && !Control.enabled);
@@ -291,8 +297,7 @@ public class RaceTests : GameTest
 	{
 		Race(mission: 4);
 		Run(LightsOut);
-		foreach (AI_Script1 ai in Engine.FindAll<AI_Script1>()) { ai.enabled = false; ai.checkPoint = 6; }
-		foreach (AI_Script ai in Engine.FindAll<AI_Script>()) { ai.enabled = false; ai.checkPoint = 0; }
+		HoldOpponents(6, 0);
 		foreach (int z in new[] { 100, 300, 600 }) Cross(z);
 		Assert.False(Player.GetComponent<frictionEffect>().lapFinished);
 		foreach (int z in new[] { 200, 300, 400, 500, 600 }) Cross(z);
