@@ -232,7 +232,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Each (string message, bool fixedStep = false)
+		static void Each (string message)
 		{
 			foreach (Component c in components.ToArray())
 			{
@@ -267,7 +267,7 @@ namespace UnityEngine
 				inFixedStep = true;
 				try
 				{
-					Each("FixedUpdate", true);
+					Each("FixedUpdate");
 					Physics.Simulate(Time.fixedDeltaTime);
 				}
 				finally { inFixedStep = false; }
