@@ -214,12 +214,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>One physics step of this wheel: suspension, drive, brake and sideways grip.</summary>
-		internal void Simulate (Rigidbody body, int wheels, float dt)
+		internal void Simulate (Rigidbody body, int wheels, List<BoxCollider> boxes, float dt)
 		{
 			Vector3 up = transform.up, origin = transform.position;
 			float reach = suspensionDistance + radius;
 			RaycastHit ground;
-			grounded = Physics.Cast(origin, -up, reach, ~0, body, false, out ground);
+			grounded = Physics.Cast(boxes, origin, -up, reach, ~0, body, false, out ground);
 			if (!grounded)
 			{
 				rpm *= brakeTorque > 0 ? 0.9f : 0.995f;
@@ -300,16 +300,16 @@ namespace UnityEngine
 		}
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			return Cast(origin, direction, distance, layerMask, null, true, out hitInfo);
+			return Cast(Engine.FindAll<BoxCollider>(), origin, direction, distance, layerMask, null, true, out hitInfo);
 		}
 
 		/// <summary>The nearest box the ray enters (not one it starts inside), skipping the colliders of one body.</summary>
-		internal static bool Cast (Vector3 origin, Vector3 direction, float distance, int layerMask, Rigidbody ignore, bool triggers, out RaycastHit hitInfo)
+		internal static bool Cast (List<BoxCollider> boxes, Vector3 origin, Vector3 direction, float distance, int layerMask, Rigidbody ignore, bool triggers, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
 			float best = distance;
-			foreach (BoxCollider box in Engine.FindAll<BoxCollider>())
+			foreach (BoxCollider box in boxes)
 			{
 				if (!box.Live || (box.isTrigger && !triggers) || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
 				if (ignore != null && box.attachedRigidbody == ignore) continue;
@@ -433,7 +433,7 @@ namespace UnityEngine
 			{
 				Rigidbody b = owner[wheel];
 				if (!b || b.isKinematic || b.Frozen) continue;
-				wheel.Simulate(b, wheelCount[b], dt);
+				wheel.Simulate(b, wheelCount[b], boxes, dt);
 				WheelHit h;
 				if (wheel.GetGroundHit(out h))
 				{
