@@ -209,6 +209,15 @@ public class CarSelectionTests : GameTest
 	}
 
 	[Fact]
+	public void BackFromTheThirdTrackPutsTheCameraBackOnTheCars ()
+	{
+		host.Start("CarSelection");
+		Run("click next", "click NextTracks", "click NextTracks", "wait 1", "click back", "wait 1");
+		Assert.True(Active("carSelectionPanel"));
+		Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
+	}
+
+	[Fact]
 	public void EscapeClosesTheInsufficientCashPanelFirst ()
 	{
 		host.Start("CarSelection");

@@ -10,7 +10,7 @@ public class RaceTests : GameTest
 {
 	const string LightsOut = "wait 2.8";
 
-	void Race (string car = "orange", int mission = 1, string steering = "tiltControl", string track = "Track1")
+	void Race (string car = "orange", int mission = 1, string steering = "tiltControl", string track = "Track1", string music = "True")
 	{
 		foreach (string colour in new[] { "orange", "blue", "yellow", "white" })
 			PlayerPrefs.SetString(colour + "CarControl", colour == car ? "True" : "False");
@@ -18,7 +18,7 @@ public class RaceTests : GameTest
 		PlayerPrefs.SetInt("carAcceleration", 8);
 		PlayerPrefs.SetInt("Mission", mission);
 		PlayerPrefs.SetString("SoundOn", "True");
-		PlayerPrefs.SetString("MusicOn", "True");
+		PlayerPrefs.SetString("MusicOn", music);
 		PlayerPrefs.SetString("tiltControl", steering == "tiltControl" ? "True" : "False");
 		PlayerPrefs.SetString("tapControl", steering == "tapControl" ? "True" : "False");
 		PlayerPrefs.Save();
@@ -321,6 +321,23 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void R7_a_mission_4_clear_stays_clear_when_health_is_lost_on_the_run_out ()
+	{
+		Race(mission: 4);
+		Run(LightsOut);
+		HoldOpponents(0, 0);
+		Find<AI_Script>("Opponent2").checkPoint = 6;
+		for (int z = 100; z <= 600; z += 100) Cross(z);
+		Assert.Equal(2, SimpleGUI.playerPosition);
+		Assert.Equal(5, PlayerPrefs.GetInt("Mission"));
+		Control.currentHealth = 80;
+		Run("wait 1");
+		Assert.True(Active("levelClearPanel") && !Active("levelFailPanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("Game Over", Log);
+	}
+
+	[Fact]
 	public void R8_pause_stops_time_and_sound_and_resume_restores_them ()
 	{
 		Race();
@@ -337,6 +354,15 @@ public class RaceTests : GameTest
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.True(Active("Audio") && !Active("pausePanel"));
 		Assert.Contains("[sound] race music", Log);
+	}
+
+	[Fact]
+	public void R8_resume_with_music_off_plays_no_music ()
+	{
+		Race(music: "False");
+		Run(LightsOut, "key Escape", "click resume");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("race music", Log);
 	}
 
 	[Fact]

@@ -906,6 +906,8 @@ public class CarSelection : MonoBehaviour {
 			carSelectionPanel.SetActive (true);
 			carShop.SetActive(true);
 			carSelection = true;
+			switchtowardsTrack1 = switchtowardsTrack2 = switchtowardsTrack3 = false;
+			Camera.main.transform.position = pos;
 			MoveCar1();
 
 		}

@@ -276,7 +276,7 @@ public class SimpleGUI : MonoBehaviour {
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), t);
         }
 
-        if (carcontrol_Script.currentHealth <= 99f && PlayerPrefs.GetInt("Mission") == 5 && playerScript.lapFinished) {
+        if (carcontrol_Script.currentHealth <= 99f && levelno == 5 && playerScript.lapFinished) {
             print("Game Over");
             GameOver();
         }
@@ -321,7 +321,7 @@ public class SimpleGUI : MonoBehaviour {
             AudioListener.volume = 1f;
         }
         if (PlayerPrefs.GetString("MusicOn") == "False") {
-            bgMusic.audio.Play();
+            bgMusic.audio.Stop();
         }
 
         if (PlayerPrefs.GetString("SoundOn") == "False") {
