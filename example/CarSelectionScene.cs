@@ -1,7 +1,7 @@
 /*
  * Scene 1, CarSelection: the showroom with the four cars that drive in along a path with their
- * wheels spinning, the flares, the three tracks the camera pans to, and the UI of car, track and
- * level selection with every button tied to its CarSelection handler.
+ * wheels spinning, the flares of cars 1 and 2, the three tracks the camera pans to, and the UI of
+ * car, track and level selection with every button tied to its CarSelection handler.
  */
 using UnityEngine;
 using static Build;
@@ -23,8 +23,11 @@ public static class CarSelectionScene
 		cs.blueCar = ShowCar("blueCar", points, false);
 		cs.yellowCar = ShowCar("yellowCar", points, false);
 		cs.whiteCar = ShowCar("whiteCar", points, false);
-		GameObject flareObject = Obj("flares");
-		Add<flares>(flareObject).flare = new[] { Model("flareLeft", flareObject.transform, false), Model("flareRight", flareObject.transform, false) };
+		foreach (GameObject car in new[] { cs.orangeCar, cs.blueCar })
+		{
+			GameObject flareObject = Obj("flares", car.transform);
+			Add<flares>(flareObject).flare = new[] { Model("flareLeft", flareObject.transform, false), Model("flareRight", flareObject.transform, false) };
+		}
 		Model("SkidSmoke");
 		cs.tracks = new[] { Model("track1", null, false), Model("track2", null, false), Model("track3", null, false) };
 		for (int i = 0; i < 3; i++) cs.tracks[i].transform.position = new Vector3(i * 5.74f, 0, 5);
@@ -41,8 +44,6 @@ public static class CarSelectionScene
 		cs.car2specs = Label(cars, "car2specs", "top speed 40, acceleration 10").gameObject;
 		cs.car3specs = Label(cars, "car3specs", "top speed 60, acceleration 8").gameObject;
 		cs.car4specs = Label(cars, "car4specs", "top speed 50, acceleration 10").gameObject;
-		cs.maxSpeed = Label(cars, "maxSpeed", "30");
-		cs.acceleration = Label(cars, "acceleration", "8");
 		cs.pricetag = Obj("pricetag", cars, false);
 		cs.carPrice = Label(cs.pricetag.transform, "carPrice");
 		cs.glowindicator = Picture(cars, "glowindicator").gameObject;
@@ -62,6 +63,8 @@ public static class CarSelectionScene
 		Button(env, "Track1", cs.Track1);
 		Button(env, "Track2", cs.Track2);
 		Button(env, "Track3", cs.Track3);
+		cs.maxSpeed = Label(env, "maxSpeed", "30");
+		cs.acceleration = Label(env, "acceleration", "8");
 		Button(env, "next", cs.gotoLevelSelection);
 		Button(env, "back", cs.back);
 

@@ -101,6 +101,9 @@ public class Host
 				case "prefs":
 					output = Prefs();
 					break;
+				case "look":
+					output = Look(string.Join(" ", w, 1, w.Length - 1));
+					break;
 				case "quit":
 					quit = true;
 					return string.Empty;
@@ -150,10 +153,13 @@ public class Host
 			if (root.gameObject.activeInHierarchy) ShowObject(sb, root.transform, 0);
 		foreach (KeyValuePair<Rect, Color> drawn in GUI.drawn)
 			if (drawn.Key.width >= Screen.width) sb.Append("screen tinted " + drawn.Value + "\n");
+		foreach (GUITexture tint in Engine.FindAll<GUITexture>())
+			if (tint.isActiveAndEnabled && tint.pixelInset.width >= Screen.width && tint.color.a > 0)
+				sb.Append("screen tinted " + tint.color + " by " + tint.name + "\n");
 		Camera main = Camera.main;
 		if (main)
 		{
-			sb.Append("camera " + main.name);
+			sb.Append("camera " + main.name + " at " + main.transform.position);
 			foreach (MonoBehaviour c in main.gameObject.GetComponents<MonoBehaviour>())
 				if (c.enabled && !(c is CameraControl) && !(c is shakerJS)) sb.Append(" " + c.GetType().Name);
 			sb.Append("\n");
@@ -184,6 +190,36 @@ public class Host
 		sb.Append('\n');
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) ShowObject(sb, child, depth + 1);
+	}
+
+	/// <summary>One object by its name, active or not: its state, transform and what it shows.</summary>
+	public static string Look (string name)
+	{
+		GameObject go = null;
+		foreach (GameObject root in Engine.Roots())
+			if ((go = FindAny(root.transform, name)) != null) break;
+		if (go == null) return "no object " + name + "\n";
+		Transform t = go.transform;
+		StringBuilder sb = new StringBuilder(name + (go.activeInHierarchy ? " active" : " inactive"));
+		sb.Append(" at " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale);
+		Camera camera = go.GetComponent<Camera>();
+		if (camera) sb.Append(camera.enabled ? ", camera on" : ", camera off");
+		Renderer renderer = go.GetComponent<Renderer>();
+		if (renderer) sb.Append(renderer.enabled ? ", renderer on" : ", renderer off");
+		ParticleEmitter emitter = go.GetComponent<ParticleEmitter>();
+		if (emitter) sb.Append(emitter.emit ? ", emitting" : ", not emitting");
+		return sb.Append('\n').ToString();
+	}
+
+	static GameObject FindAny (Transform t, string name)
+	{
+		if (t.name == name) return t.gameObject;
+		foreach (Transform child in t)
+		{
+			GameObject found = FindAny(child, name);
+			if (found != null) return found;
+		}
+		return null;
 	}
 
 	public static string Prefs ()

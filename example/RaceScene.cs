@@ -1,9 +1,9 @@
 /*
- * The race (Track1-Track3): a straight road along +z with the cars on a start grid, a fence on its
- * right and a wall on its left. Checkpoints 1-6 (6 is the finish) and the opponents' two waypoint
- * lanes cross it; a booster and a ramp with its Ground landing stand on it. The SimpleGUI object
- * is built first, so that its Awake shows the chosen car before any car's CarMain looks for the
- * player.
+ * The race (Track1-Track3): a straight road along +z with the cars on a start grid, a fence and
+ * then (from z 200) a wall on its right and a wall on its left. Checkpoints 1-6 (6 is the finish)
+ * and the opponents' two waypoint lanes cross it; a booster and a ramp with its Ground landing
+ * stand on it. The SimpleGUI object is built first, so that its Awake shows the chosen car before
+ * any car's CarMain looks for the player.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +20,8 @@ public static class RaceScene
 		SimpleGUI gui = guiObject.AddComponent<SimpleGUI>();
 
 		Solid("Road", 0, -0.5f, 345, 40, 1, 750, "Untagged", 0);
-		Solid("Fence", 10.5f, 1, 345, 1, 2, 750, "fence", 0);
+		Solid("Fence", 10.5f, 1, 85, 1, 2, 230, "fence", 0);
+		Solid("RightWall", 10.5f, 1.5f, 460, 1, 3, 520, "Terrain", 8);
 		Solid("Wall", -10.5f, 1.5f, 345, 1, 3, 750, "Terrain", 8);
 		GameObject ramp = Solid("Ramp", 0, -0.1f, 255, 3, 1, 10.2f, "Untagged", 0);
 		ramp.transform.rotation = Quaternion.Euler(-8.5f, 0, 0);

@@ -122,12 +122,15 @@ namespace UnityEngine
 		static readonly bool[] mouseHeld = new bool[3];
 		static readonly bool[] mouseDown = new bool[3];
 		static readonly List<Touch> touches = new List<Touch>();
-		public static Vector3 mousePosition;
+		static Vector3 pointer;
+		/// <summary>On a phone the first finger acts as mouse button 0, at its position.</summary>
+		static bool FingerIsMouse { get { return Application.platform == RuntimePlatform.Android && touches.Count > 0 && touches[0].phase != TouchPhase.Ended; } }
+		public static Vector3 mousePosition { get { return FingerIsMouse ? (Vector3)touches[0].position : pointer; } }
 		public static Vector3 acceleration;
 
 		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains(key); }
 		public static float GetAxis (string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
-		public static bool GetMouseButton (int button) { return mouseHeld[button]; }
+		public static bool GetMouseButton (int button) { return mouseHeld[button] || (button == 0 && FingerIsMouse); }
 		public static bool GetMouseButtonDown (int button) { return mouseDown[button]; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch (int index) { return touches[index]; }
@@ -139,7 +142,7 @@ namespace UnityEngine
 		{
 			mouseDown[button] = !mouseHeld[button];
 			mouseHeld[button] = true;
-			mousePosition = position;
+			pointer = position;
 		}
 		public static void ReleaseMouse () { for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = false; }
 		public static void PutFinger (Vector2 position)
@@ -159,7 +162,7 @@ namespace UnityEngine
 			touches.Clear();
 			ReleaseMouse();
 			acceleration = Vector3.zero;
-			mousePosition = Vector3.zero;
+			pointer = Vector3.zero;
 		}
 
 		internal static void EndFrame ()

@@ -70,10 +70,12 @@ public class CarSelectionTests : GameTest
 		Assert.True(Active("flareLeft") && Active("flareRight"));
 		Assert.True(wheel.parent == Find<Transform>("blueCar"));
 		Assert.NotEqual(before, wheel.localRotation);
-		Run("wait 10", "click Car3", "wait 0.1");
-		Assert.False(Active("flareLeft"));
+		Run("click Car3", "wait 0.1");
+		Assert.False(Active("flareLeft") || Active("flareRight"));
 		Run("click Car1", "wait 0.1");
 		Assert.True(Active("flareLeft"));
+		Run("wait 10");
+		Assert.False(Active("flareLeft"));
 	}
 
 	[Fact]
@@ -136,6 +138,7 @@ public class CarSelectionTests : GameTest
 			Assert.Equal("False", PlayerPrefs.GetString(other));
 		Assert.Equal(50, PlayerPrefs.GetInt("maxSpeed"));
 		Assert.Equal(10, PlayerPrefs.GetInt("carAcceleration"));
+		Assert.Equal("50", Find<Text>("maxSpeed").text);
 		Assert.False(Active("carSelectionPanel") || Active("carShop"));
 		Assert.True(Active("envPanel") && Active("track1tex") && Active("NextTracks") && Active("track1"));
 		Assert.False(Active("track2tex") || Active("backTracks"));

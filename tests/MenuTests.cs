@@ -182,14 +182,16 @@ public class MenuTests : GameTest
 		float spinBefore = car.eulerAngles.y;
 		Assert.True(fade.color.a > 0.9f);
 		Assert.Equal(Screen.width, fade.pixelInset.width);
-		Run("wait 2");
+		Run("wait 0.5");
+		Assert.InRange(fade.color.a, 0.2f, 0.9f);
+		Run("wait 1.5");
 		Assert.True(fade.color == Color.clear);
 		Assert.InRange(Vector3.Distance(camera.position, cameraBefore), 1.5f, 2);
 		Assert.Equal(cameraBefore.magnitude, camera.position.magnitude, 3);
 		Assert.InRange(car.eulerAngles.y - spinBefore, 59, 61);
-		Run("mouse 0 640 360");
+		Run("touch 640 360");
 		Assert.Equal(camera.position + camera.forward * 12, glow.position);
-		Run("mouse up", "wait 1");
+		Run("untouch", "wait 1");
 		Assert.NotEqual(camera.position + camera.forward * 12, glow.position);
 	}
 }

@@ -224,15 +224,19 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_the_friction_button_cycles_four_spark_styles ()
+	public void R6_the_friction_button_cycles_four_spark_styles_shown_along_the_right_wall ()
 	{
 		Race();
-		Run(LightsOut);
-		foreach (int style in new[] { 1, 2, 3, 0 })
+		Run(LightsOut, "wait 3");
+		Player.transform.position = new Vector3(8.5f, 0.7f, 400);
+		string[] effects = { "orgfriction1", "friction", "friction1", "orgfriction" };
+		for (int style = 0; style < 4; style++)
 		{
 			Run("click friction");
-			Assert.Equal(style, CarMain.switchfriction);
+			Assert.Equal((style + 1) % 4, CarMain.switchfriction);
+			Assert.True(Active(effects[style]), effects[style] + " not lit");
 		}
+		Assert.True(Find<Transform>("orgfriction").position.x > 9);
 	}
 
 	[Fact]
