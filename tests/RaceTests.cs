@@ -229,14 +229,15 @@ public class RaceTests : GameTest
 		Race();
 		Run(LightsOut, "wait 3");
 		Player.transform.position = new Vector3(8.5f, 0.7f, 400);
-		string[] effects = { "orgfriction1", "friction", "friction1", "orgfriction" };
+		frictionEffect sparks = Player.GetComponent<frictionEffect>();
+		GameObject[] effects = { sparks.orgfriction1, sparks.friction, sparks.friction1, sparks.orgfriction };
 		for (int style = 0; style < 4; style++)
 		{
 			Run("click friction");
 			Assert.Equal((style + 1) % 4, CarMain.switchfriction);
-			Assert.True(Active(effects[style]), effects[style] + " not lit");
+			Assert.True(effects[style].activeInHierarchy, effects[style].name + " not lit");
 		}
-		Assert.True(Find<Transform>("orgfriction").position.x > 9);
+		Assert.True(sparks.orgfriction.transform.position.x > 9);
 	}
 
 	[Fact]
