@@ -195,11 +195,9 @@ public class Host
 	/// <summary>One object by its name, active or not: its state, transform and what it shows.</summary>
 	public static string Look (string name)
 	{
-		GameObject go = null;
-		foreach (GameObject root in Engine.Roots())
-			if ((go = FindAny(root.transform, name)) != null) break;
-		if (go == null) return "no object " + name + "\n";
-		Transform t = go.transform;
+		Transform t = Engine.FindAll<Transform>().Find(found => found.name == name);
+		if (t == null) return "no object " + name + "\n";
+		GameObject go = t.gameObject;
 		StringBuilder sb = new StringBuilder(name + (go.activeInHierarchy ? " active" : " inactive"));
 		sb.Append(" at " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale);
 		Camera camera = go.GetComponent<Camera>();
@@ -209,17 +207,6 @@ public class Host
 		ParticleEmitter emitter = go.GetComponent<ParticleEmitter>();
 		if (emitter) sb.Append(emitter.emit ? ", emitting" : ", not emitting");
 		return sb.Append('\n').ToString();
-	}
-
-	static GameObject FindAny (Transform t, string name)
-	{
-		if (t.name == name) return t.gameObject;
-		foreach (Transform child in t)
-		{
-			GameObject found = FindAny(child, name);
-			if (found != null) return found;
-		}
-		return null;
 	}
 
 	public static string Prefs ()
