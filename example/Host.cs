@@ -81,7 +81,8 @@ public class Host
 					Input.PutFinger(new Vector2(Number(w[1]), Number(w[2])));
 					break;
 				case "untouch":
-					Input.LiftFinger();
+					if (w.Length > 2) Input.LiftFinger(new Vector2(Number(w[1]), Number(w[2])));
+					else Input.LiftFinger();
 					break;
 				case "tilt":
 					Input.acceleration = new Vector3(Number(w[1]), 0, 0);

@@ -145,15 +145,19 @@ namespace UnityEngine
 			pointer = position;
 		}
 		public static void ReleaseMouse () { for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = false; }
+		/// <summary>Another finger down, with the lowest free id, as on a phone.</summary>
 		public static void PutFinger (Vector2 position)
 		{
-			touches.Clear();
-			touches.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
+			int id = 0;
+			while (touches.Exists(t => t.fingerId == id)) id++;
+			touches.Add(new Touch { fingerId = id, position = position, phase = TouchPhase.Began });
 		}
-		public static void LiftFinger ()
+		/// <summary>Lifts the fingers at position, or every finger when it is null.</summary>
+		public static void LiftFinger (Vector2? position = null)
 		{
 			for (int i = 0; i < touches.Count; i++)
-				touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Ended };
+				if (position == null || touches[i].position.Equals(position.Value))
+					touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Ended };
 		}
 		public static void Reset ()
 		{

@@ -2,6 +2,7 @@
  * The race jobs R1-R9: each starts a track with a car already chosen (the PlayerPrefs that car
  * selection saves), then types what a player would.
  */
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,12 +11,12 @@ public class RaceTests : GameTest
 {
 	const string LightsOut = "wait 2.8";
 
-	void Race (string car = "orange", int mission = 1, string steering = "tiltControl", string track = "Track1", string music = "True")
+	void Race (string car = "orange", int mission = 1, string steering = "tiltControl", string track = "Track1", string music = "True", int acceleration = 8)
 	{
 		foreach (string colour in new[] { "orange", "blue", "yellow", "white" })
 			PlayerPrefs.SetString(colour + "CarControl", colour == car ? "True" : "False");
 		PlayerPrefs.SetInt("maxSpeed", 30);
-		PlayerPrefs.SetInt("carAcceleration", 8);
+		PlayerPrefs.SetInt("carAcceleration", acceleration);
 		PlayerPrefs.SetInt("Mission", mission);
 		PlayerPrefs.SetString("SoundOn", "True");
 		PlayerPrefs.SetString("MusicOn", music);
@@ -82,6 +83,14 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void R2_with_no_acceleration_saved_the_car_waits_at_the_start ()
+	{
+		Race(acceleration: 0);
+		Run(LightsOut, "wait 2");
+		Assert.True(Mathf.Abs(Player.transform.position.z) < 1, "drove to " + Player.transform.position);
+	}
+
+	[Fact]
 	public void R2_the_editor_steers_by_the_horizontal_axis ()
 	{
 		Race();
@@ -99,10 +108,13 @@ public class RaceTests : GameTest
 		Run("untouch", "touch 50 400", "wait 0.5");
 		Assert.True(CarMain.leftTap && CarMain.steerValue < 0);
 		float before = Player.rigidbody.velocity.magnitude;
-		Run("untouch", "touch 150 60", "wait 1");
+		Run("untouch", "touch 1000 400", "touch 150 60", "wait 1");
+		Assert.True(CarMain.rightTap, "a brake finger after the steering finger let go of the steering");
 		Assert.True(CarMain.Brake2 && Active("brakeLights"));
 		Assert.True(Player.rigidbody.velocity.magnitude < before - 1, "braking left " + Player.rigidbody.velocity.magnitude + " of " + before);
-		Assert.Contains("[sound] brake", Log);
+		Assert.Single(Regex.Matches(Log, @"\[sound\] brake"));
+		Run("untouch 1000 400");
+		Assert.True(CarMain.Brake2 && Active("brakeLights"), "lifting the steering finger let go of the brake");
 		Run("untouch");
 		Assert.False(CarMain.Brake2 || Active("brakeLights"));
 	}
@@ -131,6 +143,18 @@ public class RaceTests : GameTest
 		Run("wait 0.1");
 		Assert.Equal(80, Control.currentHealth);
 		Assert.Equal(0.8f, Control.healthbar.transform.localScale.x, 3);
+		// the other lane's script: a hit, then 6 s alongside within its side ray without touching
+		opponent = GameObject.Find("Opponent2").transform;
+		foreach (string other in new[] { "Opponent1", "Opponent3", "Opponent4", "Opponent5" }) GameObject.Find(other).SetActive(false);
+		Player.transform.position = opponent.position - new Vector3(1.7f, 0, 0);
+		Run("wait 0.1");
+		Assert.Equal(60, Control.currentHealth);
+		for (int i = 0; i < 60; i++)
+		{
+			Player.transform.position = opponent.position - new Vector3(3.5f, 0, 0);
+			Run("wait 0.1");
+		}
+		Assert.Equal(60, Control.currentHealth);
 	}
 
 	[Fact]
@@ -303,8 +327,10 @@ public class RaceTests : GameTest
 		Race(mission: 4);
 		Run(LightsOut);
 		HoldOpponents(6, 0);
+		foreach (AI_Script1 ai in Engine.FindAll<AI_Script1>()) ai.transform.position += new Vector3(0, 0, 650);
 		foreach (int z in new[] { 100, 300, 600 }) Cross(z);
 		Assert.False(Player.GetComponent<frictionEffect>().lapFinished);
+		Assert.Equal("4", HudText("position"));
 		foreach (int z in new[] { 200, 300, 400, 500, 600 }) Cross(z);
 		Assert.Equal(4, SimpleGUI.playerPosition);
 		Assert.True(Active("levelFailPanel"));
@@ -391,8 +417,9 @@ public class RaceTests : GameTest
 		CameraControl cameras = Camera.main.GetComponent<CameraControl>();
 		Run("click camera");
 		Assert.True(Camera.main.GetComponent<CamFixTo>().enabled && !Camera.main.GetComponent<CamSmoothFollow>().enabled);
-		Run("key C");
+		Run("key C", "wait 0.1");
 		Assert.True(Camera.main.GetComponent<CamMouseOrbit>().enabled);
+		Assert.Equal(10, Vector3.Distance(Camera.main.transform.position, Player.transform.position), 0);
 		Run("key F4");
 		Assert.True(Camera.main.GetComponent<CamSmoothLookAt>().enabled);
 		Run("key F1", "wait 1");

@@ -159,9 +159,7 @@ public class SimpleGUI : MonoBehaviour {
             return;
         }
 
-        if (playerScript.checkPoint != 6) {
-            position = 1;
-        }
+        position = 1;
         if (playerScript.checkPoint != allCars[0].checkPoint) {
             if (playerScript.checkPoint < allCars[0].checkPoint) {
                 position++;

@@ -236,7 +236,8 @@ public class frictionEffect : MonoBehaviour
                         }
                         soundbool = true;
                     }
-                    slowMotionEffect();
+                    if (!wreck)
+                        slowMotionEffect();
                 }
 
             }

@@ -340,6 +340,7 @@ public class AI_Script : MonoBehaviour {
 	void  OnCollisionExit ( Collision collision  ){
 		rigidbody.freezeRotation = false;
 		isCollided=false;
+		CancelInvoke("stopHealthDec");
 	}
 
 	IEnumerator  ResetCar (){

@@ -77,7 +77,7 @@ using System.Collections.Generic;
 	bool finishLine = false;
 	/// <summary>
 	/// Gates the health penalty: contact arms it, a penalty disarms it, and stopHealthDec re-arms
-	/// it 5 s later, so one side contact costs at most 20 health per 5 s.
+	/// it 5 s later unless the contact has ended, so a side contact costs at most 20 health per 5 s.
 	/// </summary>
 	private bool isCollided = false;
 	CarControl carcontrol_Script;
@@ -401,12 +401,13 @@ using System.Collections.Generic;
 	
 	/// <summary>
 	/// When any collision ends, the sideways push clears after 0.5 s and the health penalty is
-	/// disarmed.
+	/// disarmed and not re-armed.
 	/// </summary>
 	public void OnCollisionExit(Collision collision){
 		rigidbody.freezeRotation = false;
 		Invoke ("setboolsfalse",0.5f);
 		isCollided = false;
+		CancelInvoke("stopHealthDec");
 	}
 	
 	public void OnTriggerExit(Collider col){

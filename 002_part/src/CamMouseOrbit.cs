@@ -49,9 +49,10 @@ using UnityEngine;
 			transform.rotation = rotation;
 			transform.position = position;
 			
-			// The new distance applies from the next frame, clamped to 30–90, so the initial 10 is
-			// used only on the first frame.
-			distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, 30, 90);
+			// A scroll changes the distance from the next frame, clamped to 30–90; without one the
+			// configured distance stays.
+			if (Input.GetAxis("Mouse ScrollWheel") != 0)
+				distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, 30, 90);
 		}
 	}
 

@@ -541,7 +541,7 @@ public class CarControl : MonoBehaviour
                 else
                     p = optimalSlip;
 
-                t = p * m / motorMax;
+                t = motorMax > 0 ? p * m / motorMax : 0;
             }
 
             // Magnitudes were used above, so the reverse sign is put back here.

@@ -51,6 +51,8 @@ public class CarMain : MonoBehaviour
 	[NonSerialized()]
 	public static bool Brake2;
 	[NonSerialized()]
+	private static int brakeFinger;
+	[NonSerialized()]
 	public static Rect brakeRect;
 	[NonSerialized()]
 	public static Rect brakeRect2;
@@ -279,6 +281,7 @@ public class CarMain : MonoBehaviour
 							if ((Input.GetTouch(i).phase == TouchPhase.Began))
 							{
 								Brake2 = true;
+								brakeFinger = t.fingerId;
 								reverseValue = 1;
 								forwardValue = 0;
 								brakesoundonce = true;
@@ -296,7 +299,7 @@ public class CarMain : MonoBehaviour
 								Debug.Log("left tap");
 								leftTap = true;
 							}
-							else
+							else if (i == 0)
 							{
 								leftTap = false;
 							}
@@ -305,7 +308,7 @@ public class CarMain : MonoBehaviour
 								Debug.Log("right tap");
 								rightTap = true;
 							}
-							else
+							else if (i == 0)
 							{
 								rightTap = false;
 							}
@@ -330,14 +333,17 @@ public class CarMain : MonoBehaviour
 								rightTap = false;
 								steerValue = 0;
 							}
-							applyingBrake = false;
-							reverseValue = 0;
-							forwardValue = 1;
-							smokeOnce = true;
-							pc.emit = false;
-							pc2.emit = false;
-							pc3.emit = false;
-							Brake2 = false;
+							if (t.fingerId == brakeFinger)
+							{
+								applyingBrake = false;
+								reverseValue = 0;
+								forwardValue = 1;
+								smokeOnce = true;
+								pc.emit = false;
+								pc2.emit = false;
+								pc3.emit = false;
+								Brake2 = false;
+							}
 						}
 					}
 				}
@@ -511,6 +517,7 @@ public class CarMain : MonoBehaviour
 				AudioSource.PlayClipAtPoint(brakeSound, Camera.main.transform.position, 0.1f);
 			}
 			Invoke("stopBrake_Sound", 1);
+			brakesoundonce = false;
 		}
 		if ((Application.platform == RuntimePlatform.WindowsEditor))
 		{
@@ -519,7 +526,6 @@ public class CarMain : MonoBehaviour
 				CamSmooth.followVelocity = false;
 				reverseValue = 1;
 				forwardValue = 0;
-				smokeOnce = true;
 				if (smokeOnce)
 				{
 					instance.StartCoroutine("smokeOff");
@@ -533,6 +539,7 @@ public class CarMain : MonoBehaviour
 					reverseValue = 0;
 					CamSmooth.followVelocity = false;
 					forwardValue = 1;
+					smokeOnce = true;
 				}
 			}
 		}
@@ -543,7 +550,6 @@ public class CarMain : MonoBehaviour
 				CamSmooth.followVelocity = false;
 				reverseValue = 1;
 				forwardValue = 0;
-				smokeOnce = true;
 				if (smokeOnce)
 				{
 					instance.StartCoroutine("smoke2Off");
@@ -557,6 +563,7 @@ public class CarMain : MonoBehaviour
 					reverseValue = 0;
 					CamSmooth.followVelocity = false;
 					forwardValue = 1;
+					smokeOnce = true;
 				}
 			}
 		}
@@ -711,7 +718,7 @@ public class CarMain : MonoBehaviour
 			}
 			else
 			{
-				if ((transform.root.name == "Control3"))
+				if ((player.transform.root.name == "Control3"))
 				{
 					player.transform.FindChild("prefab").FindChild("Body_23").renderer.enabled = false;
 					player.transform.FindChild("prefab").FindChild("break_L").renderer.enabled = false;
