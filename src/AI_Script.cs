@@ -78,7 +78,7 @@ public class AI_Script : MonoBehaviour {
 		isCollided=false;
 		
 		
-		PlayerCar=(GameObject)GameObject.FindGameObjectWithTag("playerControl");
+		PlayerCar=GameObject.FindGameObjectWithTag("playerControl");
 		carcontrol_Script=(CarControl)PlayerCar.GetComponent(typeof(CarControl));
 		
 		stopCarbool=false;
@@ -238,7 +238,7 @@ public class AI_Script : MonoBehaviour {
 	}
 
 	void Update(){
-		Vector3 forward=new Vector3(transform.forward.x,transform.forward.y,transform.forward.z)*40;
+		Vector3 forward=transform.forward*40;
 		
 		RaycastHit hit;
 		

@@ -271,7 +271,7 @@ using System.Collections.Generic;
 			
 		// The ray length comes from the distance argument of 10, not from the ×40 scale; the rays
 		// start just above each front wheel.
-		Vector3 rayTopFR = new Vector3(transform.forward.x,transform.forward.y, transform.forward.z) * 40;
+		Vector3 rayTopFR = transform.forward * 40;
 		RaycastHit hit;
 		if(Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x,frontLeftWheel.transform.position.y + 0.6f,frontLeftWheel.transform.position.z), rayTopFR, out hit, 10, layerMask))
 		{

@@ -167,11 +167,11 @@ public class CarMain : MonoBehaviour
 		pc2.emit = false;
 		pc3 = (ParticleEmitter)smoke3.GetComponent(typeof(ParticleEmitter));
 		pc3.emit = false;
-		m_CarTelemetry = ((CarTelemetry)GetComponent(typeof(CarTelemetry))) as CarTelemetry;
-		CamSmooth = ((CamSmoothFollow)Cam.GetComponent(typeof(CamSmoothFollow))) as CamSmoothFollow;
+		m_CarTelemetry = (CarTelemetry)GetComponent(typeof(CarTelemetry));
+		CamSmooth = (CamSmoothFollow)Cam.GetComponent(typeof(CamSmoothFollow));
 		m_currentCar = startupCar;
-		m_Car = ((CarControl)Cars.GetComponent(typeof(CarControl))) as CarControl;
-		m_CarSound = ((CarSound)Cars.GetComponent(typeof(CarSound))) as CarSound;
+		m_Car = (CarControl)Cars.GetComponent(typeof(CarControl));
+		m_CarSound = (CarSound)Cars.GetComponent(typeof(CarSound));
 		brakeRect = new Rect((Screen.width * 0.02f), (Screen.height * 0.05f), (Screen.width * 0.1f), (Screen.width * 0.07f));
 		brakeRect2 = new Rect((Screen.width * 0.1f), (Screen.height * 0.05f), (Screen.width * 0.1f), (Screen.width * 0.07f));
 		leftRect = new Rect(0, (Screen.height * 0.25f), (Screen.width * 0.45f), (Screen.height * 0.75f));
@@ -502,7 +502,6 @@ public class CarMain : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		bool flag = true;
 		if (!guiEnabled)
 		{
 			return;
@@ -521,7 +520,7 @@ public class CarMain : MonoBehaviour
 		}
 		if ((Application.platform == RuntimePlatform.WindowsEditor))
 		{
-			if ((applyingBrake == flag))
+			if (applyingBrake)
 			{
 				CamSmooth.followVelocity = false;
 				reverseValue = 1;
@@ -545,7 +544,7 @@ public class CarMain : MonoBehaviour
 		}
 		if ((Application.platform == RuntimePlatform.WindowsEditor))
 		{
-			if ((Brake2 == flag))
+			if (Brake2)
 			{
 				CamSmooth.followVelocity = false;
 				reverseValue = 1;

@@ -172,7 +172,7 @@ public class CarSelection : MonoBehaviour {
 		if (async != null)
 		{
 			progressbar.fillAmount = async.progress;
-			progress.text = (Mathf.RoundToInt (async.progress * 100) + "%").ToString ();
+			progress.text = Mathf.RoundToInt (async.progress * 100) + "%";
 		}
 		
 		
@@ -183,7 +183,7 @@ public class CarSelection : MonoBehaviour {
 	public void buy()
 	{
 		
-		price = carPrice.text.ToString();
+		price = carPrice.text;
 		price = price.Replace("$",string.Empty);
 		price = price.Replace(",",string.Empty);
 		price = price.Trim();

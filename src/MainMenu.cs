@@ -191,7 +191,7 @@ public class MainMenu : MonoBehaviour {
 		{
 		progressbar.fillAmount =async.progress;
 		// Example: progress 0.456 gives 45.6, rounded to 46 and shown as "46%".
-		progress.text = (Mathf.RoundToInt(async.progress*100) +"%").ToString();
+		progress.text = Mathf.RoundToInt(async.progress*100) +"%";
 		
 		}
 		// Panels follow isQuit every frame, so handlers only need to change the flag.
