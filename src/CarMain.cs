@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable()]
 public class CarMain : MonoBehaviour
@@ -268,7 +267,7 @@ public class CarMain : MonoBehaviour
 			{
 				steerValue = (Input.acceleration.x / 2);
 			}
-			Debug.Log(RuntimeServices.op_Addition("Steer: ", steerValue));
+			Debug.Log("Steer: " + steerValue);
 			if (!stopContols)
 			{
 				{
