@@ -101,7 +101,7 @@ public class SimpleGUI : MonoBehaviour {
     }
 
     void Start() {
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         waypointtrig = 0;
         InitialAngle = 150;
         player = GameObject.FindGameObjectWithTag("playerControl");
