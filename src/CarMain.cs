@@ -44,7 +44,7 @@ public class CarMain : MonoBehaviour
 	[NonSerialized()]
 	public static bool tilt;
 	[NonSerialized()]
-	public static bool stopContols;
+	public static bool stopControls;
 	[NonSerialized()]
 	public static bool applyingBrake;
 	[NonSerialized()]
@@ -158,7 +158,7 @@ public class CarMain : MonoBehaviour
 		boostTimer = 50;
 		switchfriction = 0;
 		smokeOnce = true;
-		stopContols = false;
+		stopControls = false;
 		instance = this;
 		pc = (ParticleEmitter)smoke.GetComponent(typeof(ParticleEmitter));
 		pc.emit = false;
@@ -268,7 +268,7 @@ public class CarMain : MonoBehaviour
 				steerValue = (Input.acceleration.x / 2);
 			}
 			Debug.Log("Steer: " + steerValue);
-			if (!stopContols)
+			if (!stopControls)
 			{
 				{
 					int i = 0;

@@ -302,13 +302,13 @@ public class SimpleGUI : MonoBehaviour {
         pausePanel.SetActive(true);
         ShowGameStats();
         AudioListener.volume = 0;
-        CarMain.stopContols = true;
+        CarMain.stopControls = true;
     }
     public void resume() {
         Time.timeScale = 1;
         isPause = false;
         camfollow.ispause = false;
-        CarMain.stopContols = false;
+        CarMain.stopControls = false;
         MapCamera.SetActive(true);
         gamePlayPanel.SetActive(true);
         pausePanel.SetActive(false);
@@ -426,7 +426,7 @@ public class SimpleGUI : MonoBehaviour {
         print(cash);
         ShowGameStats();
         levelCleared = true;
-        CarMain.stopContols = true;
+        CarMain.stopControls = true;
         AdsManager.Instance.ShowUnityadd();
     }
     public void LevelFail() {
@@ -453,7 +453,7 @@ public class SimpleGUI : MonoBehaviour {
         MapCamera.SetActive(false);
         ShowGameStats();
         levelFailed = true;
-        CarMain.stopContols = true;
+        CarMain.stopControls = true;
     }
     void GameOver() {
 
@@ -466,7 +466,7 @@ public class SimpleGUI : MonoBehaviour {
         playerposText.SetActive(true);
         ShowGameStats();
         levelFailed = true;
-        CarMain.stopContols = true;
+        CarMain.stopControls = true;
         if (showOnce) {
             AdsManager.Instance.ShowInterstitial();
             showOnce = false;
@@ -477,7 +477,7 @@ public class SimpleGUI : MonoBehaviour {
         playerposStat.text = playerpos.text;
         CashStat.text = "$" + cash.ToString();
         distanceStat.text = distance.text;
-        NitroStat.text = frictionEffect.nitoCount.ToString();
+        NitroStat.text = frictionEffect.nitroCount.ToString();
     }
 
 

@@ -44,7 +44,7 @@ public class frictionEffect : MonoBehaviour
     public CarMain carmain_Script;
     public CameraControl Camcontrol_script;
     public GameObject glassBreak;
-    public static int nitoCount = 0;
+    public static int nitroCount = 0;
     bool fencecollided = false;
     public bool wreck;
     public GameObject fireworkEffect;
@@ -66,7 +66,7 @@ public class frictionEffect : MonoBehaviour
         playerAngle2 = false;
         playerAngle3 = false;
         checkPoint = 0;
-        nitoCount = 0;
+        nitroCount = 0;
         check1 = false;
         check2 = false;
         check3 = false;
@@ -373,7 +373,7 @@ public class frictionEffect : MonoBehaviour
             {
                 audio.PlayOneShot(boostPickup, 2);
             }
-            nitoCount++;
+            nitroCount++;
             fireworkEffect.SetActive(true);
             fireworkEffect.transform.position = other.gameObject.transform.position;
             Invoke("fireworkFalse", 0.8f);
@@ -407,7 +407,7 @@ public class frictionEffect : MonoBehaviour
                  
 
                 // for dialog
-                CarMain.stopContols = true;
+                CarMain.stopControls = true;
                 Camcontrol_script.counter = 5;
                 Camcontrol_script.levelCam();
 

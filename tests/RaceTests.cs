@@ -175,7 +175,7 @@ public class RaceTests : GameTest
 	{
 		Race();
 		Run(LightsOut, "wait 10");
-		Assert.Equal(1, frictionEffect.nitoCount);
+		Assert.Equal(1, frictionEffect.nitroCount);
 		Assert.True(CarControl.nitroboost);
 		Assert.Contains("screen tinted RGBA(0.880, 0.510, 0.050, 0.300)", Run("show"));
 		CamSmoothFollow follow = Camera.main.GetComponent<CamSmoothFollow>();
