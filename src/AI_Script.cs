@@ -30,7 +30,7 @@ public class AI_Script : MonoBehaviour {
 	private bool collion = false;
 	float _originalRotX;
 	float _originalRotZ;
-	private bool bol1;
+	private bool onSecondRoute;
 	private bool reset = false;
 	private int path;
 	int route = 1;
@@ -178,7 +178,7 @@ public class AI_Script : MonoBehaviour {
 		timeCount = Time.time - time-1;
 		Vector3 target;
 		
-		if(!bol1){
+		if(!onSecondRoute){
 			target = activeWayPoint.CalculateTargetPosition(transform.position);
 			route = 1;
 		}
@@ -245,19 +245,19 @@ public class AI_Script : MonoBehaviour {
 		
 		if(Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x,frontLeftWheel.transform.position.y+0.6f,frontLeftWheel.transform.position.z),forward, out hit, 10, layerMask) && hit.collider.gameObject.tag == "Player" && path==0)
 		   {
-			   if(bol1)
-				   bol1=false;
+			   if(onSecondRoute)
+				   onSecondRoute=false;
 			   else
-				   bol1=true;
+				   onSecondRoute=true;
 			   path=1;
 		   }
 		
 		if(Physics.Raycast( new Vector3(frontRightWheel.transform.position.x,frontRightWheel.transform.position.y+0.6f,frontRightWheel.transform.position.z),forward, out hit, 10, layerMask) && hit.collider.gameObject.tag == "Player" && path==0)
 		   {
-			   if(bol1)
-				   bol1=false;
+			   if(onSecondRoute)
+				   onSecondRoute=false;
 			   else
-				   bol1=true;
+				   onSecondRoute=true;
 			   path=1;
 		   }
 		

@@ -1,7 +1,7 @@
 /*
  * Drives an opponent car along one of two linked waypoint chains. FixedUpdate takes its target
- * from the active chain, which bol1 selects, and UpdateWithTargetPosition steers toward it; it
- * only pushes the car when OnCollisionStay has reported wheel contact. OnTriggerEnter advances
+ * from the active chain, which onSecondRoute selects, and UpdateWithTargetPosition steers toward
+ * it; it only pushes the car when OnCollisionStay has reported wheel contact. OnTriggerEnter advances
  * both chains together when either active waypoint's trigger is hit, and it re-arms the route
  * swap. Update casts forward rays that swap chains when the player is ahead, casts side rays that
  * push away and cut the player's health, and starts ResetCar when the car is slow. Side contact
@@ -41,7 +41,7 @@ using System.Collections.Generic;
 	/// False follows activeWayPoint (route 1) and true follows activeWayPoint2 (route 2); the
 	/// forward raycasts in Update toggle it.
 	/// </summary>
-	private bool bol1;
+	private bool onSecondRoute;
 	/// <summary>
 	/// Set at the first waypoint passed and never cleared, so ResetCar does nothing before that
 	/// point.
@@ -53,7 +53,7 @@ using System.Collections.Generic;
 	/// </summary>
 	private int path;
 	/// <summary>
-	/// Mirrors bol1 on every FixedUpdate; ResetCar reads it to pick which chain supplies the
+	/// Mirrors onSecondRoute on every FixedUpdate; ResetCar reads it to pick which chain supplies the
 	/// rotation.
 	/// </summary>
 	private int route = 1;
@@ -193,7 +193,7 @@ using System.Collections.Generic;
 			// FinishTime copies this value into RaceFinishTime.
 			timeCount = Time.time - time-1;
 			Vector3 targetPosition;
-			if (!bol1){
+			if (!onSecondRoute){
 				targetPosition = activeWayPoint.CalculateTargetPosition(transform.position);
 				route =1;
 			} else{
@@ -271,30 +271,30 @@ using System.Collections.Generic;
 			
 		// The ray length comes from the distance argument of 10, not from the ×40 scale; the rays
 		// start just above each front wheel.
-		Vector3 rayTopFR = transform.forward * 40;
+		Vector3 forward = transform.forward * 40;
 		RaycastHit hit;
-		if(Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x,frontLeftWheel.transform.position.y + 0.6f,frontLeftWheel.transform.position.z), rayTopFR, out hit, 10, layerMask))
+		if(Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x,frontLeftWheel.transform.position.y + 0.6f,frontLeftWheel.transform.position.z), forward, out hit, 10, layerMask))
 		{
 			if((hit.collider.gameObject.tag == "Player") && path == 0)
 			{
-				if(bol1 == true){
-					bol1 = false;
+				if(onSecondRoute == true){
+					onSecondRoute = false;
 				}else{
-					bol1 = true;
+					onSecondRoute = true;
 				}
 				path = 1;
 	
 			}
 		}
 	
-		if(Physics.Raycast(new Vector3(frontRightWheel.transform.position.x,frontRightWheel.transform.position.y + 0.6f,frontRightWheel.transform.position.z), rayTopFR, out hit, 10, layerMask))
+		if(Physics.Raycast(new Vector3(frontRightWheel.transform.position.x,frontRightWheel.transform.position.y + 0.6f,frontRightWheel.transform.position.z), forward, out hit, 10, layerMask))
 		{
 			if((hit.collider.gameObject.tag == "Player") && path == 0)
 			{
-				if(bol1 == true){
-					bol1 = false;
+				if(onSecondRoute == true){
+					onSecondRoute = false;
 				}else{
-					bol1 = true;
+					onSecondRoute = true;
 				}
 				path = 1;
 	
