@@ -30,11 +30,11 @@ public class CarMain : MonoBehaviour
 	[NonSerialized()]
 	private static float GEARSPEEDMIN = 0.2f;
 	[NonSerialized()]
-	private static ParticleEmitter pc;
+	private static ParticleEmitter smokeEmitter;
 	[NonSerialized()]
-	private static ParticleEmitter pc2;
+	private static ParticleEmitter smoke2Emitter;
 	[NonSerialized()]
-	private static ParticleEmitter pc3;
+	private static ParticleEmitter smoke3Emitter;
 	[NonSerialized()]
 	public static int switchfriction;
 	[NonSerialized()]
@@ -128,12 +128,12 @@ public class CarMain : MonoBehaviour
 	
 	public virtual void Awake ()
 	{
-		pc = (ParticleEmitter)smoke.GetComponent(typeof(ParticleEmitter));
-		pc.emit = false;
-		pc2 = (ParticleEmitter)smoke2.GetComponent(typeof(ParticleEmitter));
-		pc2.emit = false;
-		pc3 = (ParticleEmitter)smoke3.GetComponent(typeof(ParticleEmitter));
-		pc3.emit = false;
+		smokeEmitter = (ParticleEmitter)smoke.GetComponent(typeof(ParticleEmitter));
+		smokeEmitter.emit = false;
+		smoke2Emitter = (ParticleEmitter)smoke2.GetComponent(typeof(ParticleEmitter));
+		smoke2Emitter.emit = false;
+		smoke3Emitter = (ParticleEmitter)smoke3.GetComponent(typeof(ParticleEmitter));
+		smoke3Emitter.emit = false;
 		applyingBrake = false;
 		Brake2 = false;
 		brakesoundonce = false;
@@ -160,12 +160,12 @@ public class CarMain : MonoBehaviour
 		smokeOnce = true;
 		stopControls = false;
 		instance = this;
-		pc = (ParticleEmitter)smoke.GetComponent(typeof(ParticleEmitter));
-		pc.emit = false;
-		pc2 = (ParticleEmitter)smoke2.GetComponent(typeof(ParticleEmitter));
-		pc2.emit = false;
-		pc3 = (ParticleEmitter)smoke3.GetComponent(typeof(ParticleEmitter));
-		pc3.emit = false;
+		smokeEmitter = (ParticleEmitter)smoke.GetComponent(typeof(ParticleEmitter));
+		smokeEmitter.emit = false;
+		smoke2Emitter = (ParticleEmitter)smoke2.GetComponent(typeof(ParticleEmitter));
+		smoke2Emitter.emit = false;
+		smoke3Emitter = (ParticleEmitter)smoke3.GetComponent(typeof(ParticleEmitter));
+		smoke3Emitter.emit = false;
 		m_CarTelemetry = (CarTelemetry)GetComponent(typeof(CarTelemetry));
 		CamSmooth = (CamSmoothFollow)Cam.GetComponent(typeof(CamSmoothFollow));
 		m_currentCar = startupCar;
@@ -320,8 +320,8 @@ public class CarMain : MonoBehaviour
 								reverseValue = 0;
 								forwardValue = 1;
 								smokeOnce = true;
-								pc2.emit = false;
-								pc3.emit = false;
+								smoke2Emitter.emit = false;
+								smoke3Emitter.emit = false;
 							}
 						}
 						if (((Input.GetTouch(i).phase == TouchPhase.Canceled) || (Input.GetTouch(i).phase == TouchPhase.Ended)))
@@ -338,9 +338,9 @@ public class CarMain : MonoBehaviour
 								reverseValue = 0;
 								forwardValue = 1;
 								smokeOnce = true;
-								pc.emit = false;
-								pc2.emit = false;
-								pc3.emit = false;
+								smokeEmitter.emit = false;
+								smoke2Emitter.emit = false;
+								smoke3Emitter.emit = false;
 								Brake2 = false;
 							}
 						}
@@ -473,9 +473,9 @@ public class CarMain : MonoBehaviour
 	{
 		if ((m_CarSound.currentGear > 0))
 		{
-			pc.emit = true;
+			smokeEmitter.emit = true;
 			yield return new WaitForSeconds(2f);
-			pc.emit = false;
+			smokeEmitter.emit = false;
 		}
 	}
 	
@@ -483,11 +483,11 @@ public class CarMain : MonoBehaviour
 	{
 		if ((m_CarSound.currentGear > 0))
 		{
-			pc2.emit = true;
-			pc3.emit = true;
+			smoke2Emitter.emit = true;
+			smoke3Emitter.emit = true;
 			yield return new WaitForSeconds(2f);
-			pc2.emit = false;
-			pc3.emit = false;
+			smoke2Emitter.emit = false;
+			smoke3Emitter.emit = false;
 		}
 	}
 	
