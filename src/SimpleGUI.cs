@@ -25,7 +25,7 @@ public class SimpleGUI : MonoBehaviour {
     public GameObject player_bodyColorWhite;
     string playerdirection = string.Empty;
     Color currentBlendColor, orangeColor, greyColor;
-    Texture2D t;
+    Texture2D blendTexture;
     public static int waypointtrig = 0;
 
     public Transform[] waypoints;
@@ -107,7 +107,7 @@ public class SimpleGUI : MonoBehaviour {
         player = GameObject.FindGameObjectWithTag("playerControl");
         orangeColor = new Color(0.88f, 0.51f, 0.05f, 0.3f);
         greyColor = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        t = new Texture2D(1, 1);
+        blendTexture = new Texture2D(1, 1);
         playerScript = player.GetComponent<frictionEffect>();
         m_Style.fontSize = (int)(Screen.width * 0.02f);
         wrongway_Style.fontSize = (int)(Screen.width * 0.04f);
@@ -263,7 +263,7 @@ public class SimpleGUI : MonoBehaviour {
         if (CarControl.nitroboost) {
             currentBlendColor = orangeColor;
             GUI.color = currentBlendColor;
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), t);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), blendTexture);
         }
         if (!CarControl.nitroboost && !playerScript.wreck) {
             GUI.color = Color.white;
@@ -271,7 +271,7 @@ public class SimpleGUI : MonoBehaviour {
         if (playerScript.wreck) {
             currentBlendColor = greyColor;
             GUI.color = currentBlendColor;
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), t);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), blendTexture);
         }
 
         if (carcontrol_Script.currentHealth <= 99f && levelno == 5 && playerScript.lapFinished) {
