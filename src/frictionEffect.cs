@@ -28,8 +28,8 @@ public class frictionEffect : MonoBehaviour
     Vector3 temp;
     Vector3 temprotx;
     Vector3 temprotz;
-    int layerMask = 512;
-    int bitMask = 256;
+    int opponentLayerMask = 512;
+    int terrainLayerMask = 256;
     public int checkPoint;
     bool playerAngle1 = true;
     bool playerAngle2;
@@ -76,10 +76,10 @@ public class frictionEffect : MonoBehaviour
         wreck = false;
         
         //for tracks
-        layerMask = 512;
+        opponentLayerMask = 512;
 
         //for Offroad track
-        bitMask = 256;
+        terrainLayerMask = 256;
 
         //call CarSound script
         carsound_script = gameObject.GetComponent<CarSound>();
@@ -98,7 +98,7 @@ public class frictionEffect : MonoBehaviour
         }
 
         //check for track1 friction 1
-        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward,out hit, 4, layerMask))
+        if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.forward,out hit, 4, opponentLayerMask))
         {
             Debug.DrawRay(transform.position + new Vector3(0, 1, 0), transform.forward * 4, Color.red);
 
@@ -143,7 +143,7 @@ public class frictionEffect : MonoBehaviour
             }
         }
         // check for Friction on track1 for right and left
-        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.right, out hit, 2, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), transform.right, out hit, 2, terrainLayerMask))
         {
             Debug.DrawRay(transform.position + new Vector3(0, 1, 0), transform.right * 0.5f, Color.red);
 
@@ -176,7 +176,7 @@ public class frictionEffect : MonoBehaviour
                 carcontrolScript.stopShake = true;
             }
         }
-        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), -transform.right, out hit, 2, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 1, 0), -transform.right, out hit, 2, terrainLayerMask))
         {
             Debug.DrawRay(transform.position + new Vector3(0, 1, 0), -transform.right * 0.5f, Color.red);
 
@@ -210,7 +210,7 @@ public class frictionEffect : MonoBehaviour
         }
 
         // check for Track2 for friction when colliding with wall (windscreen breaking effect)
-        else if (Physics.Raycast(transform.position + new Vector3(0, 0.8f, 0), transform.forward, out hit, 4, bitMask))
+        else if (Physics.Raycast(transform.position + new Vector3(0, 0.8f, 0), transform.forward, out hit, 4, terrainLayerMask))
         {
             Debug.DrawRay(transform.position + new Vector3(0, 0.8f, 0), transform.forward * 4f, Color.red);
 
