@@ -1,5 +1,5 @@
 /*
- * Car selection's jobs (C1–C9 in JOBS.md) and the rules they rest on, through the commands a
+ * Car selection's jobs and the rules they rest on, through the commands a
  * player types in scene CarSelection.
  */
 using UnityEngine;

@@ -1,5 +1,5 @@
 /*
- * The main menu's jobs (M1–M10 in JOBS.md) and the rules they rest on, through the commands a
+ * The main menu's jobs and the rules they rest on, through the commands a
  * player types in scene Splash.
  */
 using System.Linq;

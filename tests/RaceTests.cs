@@ -1,5 +1,5 @@
 /*
- * The race jobs R1-R9: each starts a track with a car already chosen (the PlayerPrefs that car
+ * The race jobs: each starts a track with a car already chosen (the PlayerPrefs that car
  * selection saves), then types what a player would.
  */
 using System.Text.RegularExpressions;
@@ -45,7 +45,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R1_the_chosen_car_waits_for_the_lights_then_everything_starts ()
+	public void The_chosen_car_waits_for_the_lights_then_everything_starts ()
 	{
 		Race("blue", mission: 5);
 		Assert.Equal("Control2", Player.name);
@@ -62,7 +62,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R1_the_white_car_is_the_orange_model_in_white ()
+	public void The_white_car_is_the_orange_model_in_white ()
 	{
 		Race("white");
 		Assert.Equal("Control1", Player.name);
@@ -70,7 +70,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R2_the_car_drives_itself_and_tilt_steers_it ()
+	public void The_car_drives_itself_and_tilt_steers_it ()
 	{
 		Race();
 		Run(LightsOut, "wait 3");
@@ -83,7 +83,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R2_with_no_acceleration_saved_the_car_waits_at_the_start ()
+	public void With_no_acceleration_saved_the_car_waits_at_the_start ()
 	{
 		Race(acceleration: 0);
 		Run(LightsOut, "wait 2");
@@ -91,7 +91,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R2_the_editor_steers_by_the_horizontal_axis ()
+	public void The_editor_steers_by_the_horizontal_axis ()
 	{
 		Race();
 		Run("platform WindowsEditor", LightsOut, "wait 2", "axis Horizontal -1", "wait 2");
@@ -99,7 +99,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R2_tapping_the_sides_steers_and_the_brake_area_brakes ()
+	public void Tapping_the_sides_steers_and_the_brake_area_brakes ()
 	{
 		Race(steering: "tapControl");
 		Run(LightsOut, "wait 3", "touch 1000 400", "wait 1.5");
@@ -120,7 +120,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R3_opponents_follow_their_lanes_and_stop_when_the_player_finishes ()
+	public void Opponents_follow_their_lanes_and_stop_when_the_player_finishes ()
 	{
 		Race();
 		Run(LightsOut, "wait 8");
@@ -134,7 +134,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R3_at_mission_5_a_side_hit_costs_the_player_20_health ()
+	public void At_mission_5_a_side_hit_costs_the_player_20_health ()
 	{
 		Race(mission: 5);
 		Run(LightsOut);
@@ -158,7 +158,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R4_the_hud_shows_position_distance_and_speed ()
+	public void The_hud_shows_position_distance_and_speed ()
 	{
 		Race();
 		Run(LightsOut);
@@ -171,7 +171,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R5_the_booster_gives_nitro_for_10_seconds ()
+	public void The_booster_gives_nitro_for_10_seconds ()
 	{
 		Race();
 		Run(LightsOut, "wait 10");
@@ -187,7 +187,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R5_off_the_landing_four_boost_styles_come_in_turn_and_end_after_10_seconds ()
+	public void Off_the_landing_four_boost_styles_come_in_turn_and_end_after_10_seconds ()
 	{
 		Race();
 		Run("platform WindowsEditor", LightsOut, "wait 1");
@@ -202,7 +202,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_the_ramp_lifts_the_car_and_landing_on_ground_ends_the_jump_and_the_boost_and_shakes ()
+	public void The_ramp_lifts_the_car_and_landing_on_ground_ends_the_jump_and_the_boost_and_shakes ()
 	{
 		Race();
 		Run("platform WindowsEditor", LightsOut, "wait 12");
@@ -226,7 +226,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_running_into_an_opponent_plays_its_hit_and_a_crash ()
+	public void Running_into_an_opponent_plays_its_hit_and_a_crash ()
 	{
 		Race();
 		Run(LightsOut, "wait 1");
@@ -238,7 +238,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_a_fence_hit_at_speed_wrecks_too ()
+	public void A_fence_hit_at_speed_wrecks_too ()
 	{
 		Race();
 		Run("platform WindowsEditor", LightsOut, "wait 6", "axis Horizontal 1");
@@ -248,7 +248,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_the_friction_button_cycles_four_spark_styles_shown_along_the_right_wall ()
+	public void The_friction_button_cycles_four_spark_styles_shown_along_the_right_wall ()
 	{
 		Race();
 		Run(LightsOut, "wait 3");
@@ -265,7 +265,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_a_wall_hit_at_speed_wrecks_in_slow_motion_then_resets_to_the_last_checkpoint ()
+	public void A_wall_hit_at_speed_wrecks_in_slow_motion_then_resets_to_the_last_checkpoint ()
 	{
 		Race();
 		Run("platform WindowsEditor", LightsOut, "wait 14", "axis Horizontal -1");
@@ -286,7 +286,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R6_a_car_upside_down_and_still_is_put_back ()
+	public void A_car_upside_down_and_still_is_put_back ()
 	{
 		Race();
 		Run(LightsOut, "wait 3");
@@ -298,7 +298,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R7_a_lap_in_order_finishes_and_pays_by_position ()
+	public void A_lap_in_order_finishes_and_pays_by_position ()
 	{
 		Race(mission: 2);
 		Run(LightsOut);
@@ -322,7 +322,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R7_too_low_a_position_fails_and_checkpoints_out_of_order_do_not_finish ()
+	public void Too_low_a_position_fails_and_checkpoints_out_of_order_do_not_finish ()
 	{
 		Race(mission: 4);
 		Run(LightsOut);
@@ -340,7 +340,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R7_mission_5_with_lost_health_is_game_over ()
+	public void Mission_5_with_lost_health_is_game_over ()
 	{
 		Race(mission: 5);
 		Run(LightsOut);
@@ -352,7 +352,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R7_a_mission_4_clear_stays_clear_when_health_is_lost_on_the_run_out ()
+	public void A_mission_4_clear_stays_clear_when_health_is_lost_on_the_run_out ()
 	{
 		Race(mission: 4);
 		Run(LightsOut);
@@ -369,7 +369,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R8_pause_stops_time_and_sound_and_resume_restores_them ()
+	public void Pause_stops_time_and_sound_and_resume_restores_them ()
 	{
 		Race();
 		Run(LightsOut, "wait 1", "key Escape");
@@ -388,7 +388,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R8_resume_with_music_off_plays_no_music ()
+	public void Resume_with_music_off_plays_no_music ()
 	{
 		Race(music: "False");
 		Run(LightsOut, "key Escape", "click resume");
@@ -397,7 +397,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R8_restart_main_menu_and_next_level_load_their_scenes ()
+	public void Restart_main_menu_and_next_level_load_their_scenes ()
 	{
 		Race(mission: 3, track: "Track2");
 		Run(LightsOut, "click pause");
@@ -410,7 +410,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R9_the_camera_button_keys_and_landing_switch_and_shake_the_views ()
+	public void The_camera_button_keys_and_landing_switch_and_shake_the_views ()
 	{
 		Race();
 		Run(LightsOut);
@@ -431,7 +431,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void R9_the_reset_button_puts_the_car_back_at_its_last_checkpoint ()
+	public void The_reset_button_puts_the_car_back_at_its_last_checkpoint ()
 	{
 		Race();
 		Run(LightsOut, "wait 7");
